@@ -33,10 +33,8 @@ namespace System.Windows
 
         internal virtual Object Coerce(DependencyProperty dp, Object value) => value;
 
-        internal static DependencyProperty Register<TOwner>(String name, Object defaultValue, PropertyChangedCallback callback = null)
-        {
-            return DependencyProperty.Register(name, defaultValue.GetType(), typeof(TOwner), new PropertyMetadata(defaultValue, callback));
-        }
+        internal static DependencyProperty Register<TOwner>(String name, Object defaultValue, PropertyChangedCallback callback = null) =>
+            DependencyProperty.Register(name, defaultValue.GetType(), typeof(TOwner), new PropertyMetadata(defaultValue, callback));
     }
 
     public class DependencyProperty
@@ -45,10 +43,8 @@ namespace System.Windows
         internal Type PropertyType;
         internal PropertyMetadata Metadata;
 
-        public static DependencyProperty Register(String name, Type propertyType, Type ownerType, PropertyMetadata typeMetadata)
-        {
-            return registered[(ownerType, name)] = new DependencyProperty { PropertyType = propertyType, Metadata = typeMetadata };
-        }
+        public static DependencyProperty Register(String name, Type propertyType, Type ownerType, PropertyMetadata typeMetadata) =>
+            registered[(ownerType, name)] = new DependencyProperty { PropertyType = propertyType, Metadata = typeMetadata };
 
         // The property of that name on the type or its bases, private ones included.
         internal static DependencyProperty Find(Type type, String name)

@@ -71,7 +71,8 @@ namespace SilverlightHost
         // Each visible label with its grid cell, each slider's value and range, each named part.
         private static void Print(UIElement e, String indent)
         {
-            var name = ((FrameworkElement)e).Name;
+            var element = (FrameworkElement)e;
+            var name = element.Name;
             if (e.Visibility == Visibility.Collapsed)
                 return;
             if (e is Slider s)
@@ -82,7 +83,8 @@ namespace SilverlightHost
             {
                 var span = Math.Max((Int32)e.GetValue(Grid.RowSpanProperty), (Int32)e.GetValue(Grid.ColumnSpanProperty));
                 Console.WriteLine(indent + (e is Image i ? ((BitmapImage)i.Source).UriSource.ToString() : "\"" + ((TextBlock)e).Text + "\"")
-                    + " row " + e.GetValue(Grid.RowProperty) + " col " + e.GetValue(Grid.ColumnProperty) + (span > 1 ? " span " + span : ""));
+                    + " row " + e.GetValue(Grid.RowProperty) + " col " + e.GetValue(Grid.ColumnProperty) + (span > 1 ? " span " + span : "")
+                    + " " + element.HorizontalAlignment + " " + element.VerticalAlignment);
             }
             else if (name != null)
                 Console.WriteLine(indent + name);
