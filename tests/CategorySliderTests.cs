@@ -29,6 +29,9 @@ public class CategorySliderTests
         Assert.Equal("a@0 b@1 | 2@0 3.5@1 image@2", Labels(slider));
         Assert.Same(picture, Part<Grid>(slider, "MiddleHItemsLabels").Children[2]);
         Assert.Equal(4, Part<Slider>(slider, "slider1").Maximum);
+        slider.ListObjects = new List<Object> { "c", "d", "e" };
+        Assert.Equal("c@0 e@1 | d@0", Labels(slider));
+        Assert.Single(Part<Grid>(slider, "MiddleHItemsLabels").ColumnDefinitions);
     }
 
     [Fact]

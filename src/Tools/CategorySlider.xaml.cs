@@ -124,12 +124,19 @@ namespace Tools
           {
               SliderMaxValue = ((List<Object>)e.NewValue).Count - 1;
               // The end cells are sized relative to the star-sized middle cells. Example: 10 items
-              // give 0.5 / 8 = 0.0625 star.
-              var labelSize = new GridLength(0.5 / (SliderMaxValue - 1), GridUnitType.Star);
+              // give 0.5 / 8 = 0.0625 star. With no middle items the divisor stays 1.
+              var labelSize = new GridLength(0.5 / Math.Max(SliderMaxValue - 1, 1), GridUnitType.Star);
               HorizontalLabelsTemplate.ColumnDefinitions.First().Width = labelSize;
               HorizontalLabelsTemplate.ColumnDefinitions.Last().Width = labelSize;
               VerticalLabelsTemplate.RowDefinitions.First().Height = labelSize;
               VerticalLabelsTemplate.RowDefinitions.Last().Height = labelSize;
+              // Clears the labels and cells of the previous list
+              foreach (var grid in new[] { HorizontalLabelsTemplate, VerticalLabelsTemplate, MiddleHItemsLabels, MiddleVItemsLabels })
+                  grid.Children.Clear();
+              HorizontalLabelsTemplate.Children.Add(MiddleHItemsLabels);
+              VerticalLabelsTemplate.Children.Add(MiddleVItemsLabels);
+              MiddleHItemsLabels.ColumnDefinitions.Clear();
+              MiddleVItemsLabels.RowDefinitions.Clear();
               //Insert start label
               InsertLabel(Orientation == Orientation.Horizontal ? HorizontalLabelsTemplate : VerticalLabelsTemplate, IsDirectionReversed ? ((List<Object>)e.NewValue).Last() : ((List<Object>)e.NewValue).First(), Orientation == Orientation.Horizontal ? 0 : 1, HorizontalAlignment.Left, VerticalAlignment.Bottom, 2);
               //Insert end label
@@ -141,11 +148,12 @@ namespace Tools
                   //Insert middle labels
                   if (((List<Object>)e.NewValue).Count > 2)
                   {
-                      var middle = ((List<Object>)e.NewValue).Where(c => c != ((List<Object>)e.NewValue).First() && c != ((List<Object>)e.NewValue).Last()).ToList();
+                      var middle = ((List<Object>)e.NewValue).Skip(1).Take(SliderMaxValue - 1).ToList();
                       // Grid rows count from the top while the first item sits at the bottom, so
                       // vertical order is flipped unless reversed. Horizontal order is flipped
                       // only when reversed.
                       if (Orientation == Orientation.Vertical && !IsDirectionReversed || Orientation == Orientation.Horizontal && IsDirectionReversed) middle.Reverse();
+                      var pos = 0;
                       foreach (var o in middle)
                       {
                           // Create space for the middle labels
@@ -162,8 +170,8 @@ namespace Tools
                               MiddleVItemsLabels.RowDefinitions.Add(newHeight);
                           }
                           // One new star-sized cell is added per middle item, and the label goes
-                          // into the cell at that item's list position.
-                          InsertLabel(Orientation == Orientation.Horizontal ? MiddleHItemsLabels : MiddleVItemsLabels, o, middle.IndexOf(o), HorizontalAlignment.Center, VerticalAlignment.Center, 1);
+                          // into the cell at that item's position in the middle list.
+                          InsertLabel(Orientation == Orientation.Horizontal ? MiddleHItemsLabels : MiddleVItemsLabels, o, pos++, HorizontalAlignment.Center, VerticalAlignment.Center, 1);
                       }
                   }
               }

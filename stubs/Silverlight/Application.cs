@@ -1,8 +1,8 @@
 // Stands in for Silverlight's application model, dispatcher, images and browser bridge.
-using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Threading;
+using System.Xml.Linq;
 
 namespace System.Windows
 {
@@ -20,7 +20,7 @@ namespace System.Windows
             var parts = resourceLocator.OriginalString.TrimStart('/').Split(";component/");
             var assembly = Assembly.Load(parts[0]);
             using (var view = assembly.GetManifestResourceStream(parts[1]))
-                new XamlLoader(component, assembly, view);
+                new XamlLoader(component, assembly).Fill(component, XElement.Load(view));
         }
 
         // The plug-in raises these.
@@ -52,7 +52,7 @@ namespace System.Windows.Threading
 
         public void BeginInvoke(Action a) => work.Enqueue(a);
 
-        // The plug-in runs the queued work once the current call has returned.
+        // The plug-in runs the queued work after each call.
         internal void Run()
         {
             while (work.Count > 0)
@@ -86,14 +86,9 @@ namespace System.Windows.Media
 
 namespace System.Windows.Media.Imaging
 {
-    public class BitmapImage : ImageSource
+    public class BitmapImage(Uri uriSource) : ImageSource
     {
-        public BitmapImage(Uri uriSource)
-        {
-            UriSource = uriSource;
-        }
-
-        public Uri UriSource { get; }
+        public Uri UriSource { get; } = uriSource;
     }
 }
 

@@ -1,5 +1,4 @@
 // Stands in for Silverlight's elements and controls: values only, no layout or drawing pass.
-using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 

@@ -1,5 +1,4 @@
 // Stands in for Silverlight's property system (System.Windows): only what the project uses.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.CompilerServices;
@@ -7,9 +6,9 @@ using System.Runtime.CompilerServices;
 namespace System.Windows
 {
     public delegate void PropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e);
-    public enum GridUnitType { Auto, Pixel, Star }
-    public enum HorizontalAlignment { Left, Center, Right, Stretch }
-    public enum VerticalAlignment { Top, Center, Bottom, Stretch }
+    public enum GridUnitType { Auto, Star }
+    public enum HorizontalAlignment { Left, Center, Right }
+    public enum VerticalAlignment { Top, Center, Bottom }
     public enum Visibility { Visible, Collapsed }
 
     public class DependencyObject
@@ -58,8 +57,7 @@ namespace System.Windows
             return dp;
         }
 
-        // Plain conversion of a XAML string or a bound value to a property's type; a GridLength is
-        // "Auto", "*" or "0.5*".
+        // A XAML string or bound value as the property's type; a GridLength is "Auto", "*" or "0.5*".
         internal static Object Convert(Object value, Type type)
         {
             if (value == null || type.IsInstanceOfType(value))
@@ -74,16 +72,10 @@ namespace System.Windows
         }
     }
 
-    public class PropertyMetadata
+    public class PropertyMetadata(Object defaultValue, PropertyChangedCallback propertyChangedCallback = null)
     {
-        internal readonly Object DefaultValue;
-        internal readonly PropertyChangedCallback Callback;
-
-        public PropertyMetadata(Object defaultValue, PropertyChangedCallback propertyChangedCallback = null)
-        {
-            DefaultValue = defaultValue;
-            Callback = propertyChangedCallback;
-        }
+        internal readonly Object DefaultValue = defaultValue;
+        internal readonly PropertyChangedCallback Callback = propertyChangedCallback;
     }
 
     public class DependencyPropertyChangedEventArgs : EventArgs
@@ -98,15 +90,10 @@ namespace System.Windows
         public T NewValue { get; internal set; }
     }
 
-    public struct GridLength
+    public struct GridLength(Double value, GridUnitType type)
     {
-        public GridLength(Double value, GridUnitType type)
-        {
-            Value = value;
-            GridUnitType = type;
-        }
-
-        public Double Value { get; }
-        public GridUnitType GridUnitType { get; }
+        // Silverlight throws on a negative, infinite or NaN length.
+        public Double Value { get; } = value >= 0 && Double.IsFinite(value) ? value : throw new ArgumentException("value");
+        public GridUnitType GridUnitType { get; } = type;
     }
 }

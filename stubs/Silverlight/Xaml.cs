@@ -1,8 +1,6 @@
 // Stands in for Silverlight's XAML reader and data binding: only what the project's views use.
-using System;
 using System.Collections;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Controls;
@@ -11,18 +9,9 @@ using System.Xml.Linq;
 
 namespace System.Windows
 {
-    internal class XamlLoader
+    internal class XamlLoader(Object component, Assembly assembly)
     {
         private static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2006/xaml";
-        private readonly Object component;
-        private readonly Assembly assembly;
-
-        internal XamlLoader(Object component, Assembly assembly, Stream view)
-        {
-            this.component = component;
-            this.assembly = assembly;
-            Fill(component, XElement.Load(view));
-        }
 
         private FrameworkElement Root => (FrameworkElement)component;
 
@@ -33,7 +22,7 @@ namespace System.Windows
             return o;
         }
 
-        private void Fill(Object o, XElement e)
+        internal void Fill(Object o, XElement e)
         {
             foreach (var a in e.Attributes().Where(a => !a.IsNamespaceDeclaration))
             {
